@@ -236,6 +236,7 @@ public class UIManager : MonoBehaviour
 
 	public void rateMeButton ()
 	{
+		Application.OpenURL ("https://play.google.com/store/apps/details?id=" + Application.identifier);
 	}
 
 	public void noButton ()

@@ -98,6 +98,8 @@ namespace UnityEngine
 	{
 		public static int loadedLevel;
 		public static bool hasQuit;
+		// The bundle identifier from the Player Settings, which are not in the sources: a placeholder.
+		public static string identifier = "com.example.game";
 
 		public static void LoadLevel (int index)
 		{

@@ -87,12 +87,14 @@ public class UIManagerTests
 		Assert.True (ui.playScreenPanel.activeSelf);
 	}
 
-	[Fact]
-	public void MoreGamesOpensTheDeveloperPage ()
+	[Theory]
+	[InlineData ("OnMoreGames", "https://play.google.com/store/apps/developer?id=Example+Studio\n")]
+	[InlineData ("rateMeButton", "https://play.google.com/store/apps/details?id=com.example.game\n")]
+	public void StoreButtonsOpenTheirPage (string button, string url)
 	{
 		StringWriter output = new StringWriter ();
 		Console.SetOut (output);
-		Example.Enter (ui, "OnMoreGames");
-		Assert.StartsWith ("https://play.google.com/store/apps/developer?id=Example+Studio\n", output.ToString ());
+		Example.Enter (ui, button);
+		Assert.StartsWith (url, output.ToString ());
 	}
 }
