@@ -15,7 +15,7 @@ public class UIManager : MonoBehaviour
 	public GameObject vehicleSelectionScreenPanel;
 	public Text loadingText;
 
-	bool flag = false;
+	bool quitPromptOpen = false;
 	private bool startLoadingCheck = false;
 	private bool stopLoadingCheck = false;
 	public bool quitScreen = true;
@@ -194,7 +194,7 @@ public class UIManager : MonoBehaviour
 	{
 
 		yield return new WaitForSeconds (0.000001f);
-		flag = true;
+		quitPromptOpen = true;
 	}
 
 	public void OnPlayButton ()
@@ -241,7 +241,7 @@ public class UIManager : MonoBehaviour
 
 	public void noButton ()
 	{
-		flag = false;
+		quitPromptOpen = false;
 		quitScreenPanel.SetActive (false);
 
 		if (guiIcons != null) {
@@ -258,9 +258,8 @@ public class UIManager : MonoBehaviour
 
 	public void quitButton ()
 	{
-		// flag records whether the quit prompt is open. The Escape key toggles it, pausing time
-		// while it is open and resuming when it closes.
-		if (!flag) {
+		// The Escape key toggles the quit prompt, pausing time while it is open and resuming when it closes.
+		if (!quitPromptOpen) {
 			Time.timeScale = 0;
 
 			if (guiIcons != null) {
@@ -273,7 +272,7 @@ public class UIManager : MonoBehaviour
 			}
 
 			quitScreenPanel.SetActive (true);
-			flag = true;
+			quitPromptOpen = true;
 		} else {
 			Time.timeScale = 1;
 
@@ -288,7 +287,7 @@ public class UIManager : MonoBehaviour
 				guiIcons2.SetActive (true);
 			}
 
-			flag = false;
+			quitPromptOpen = false;
 		}
 	}
 
